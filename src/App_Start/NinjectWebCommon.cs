@@ -5,6 +5,8 @@ using Ninject;
 using Ninject.Web.Common;
 using MvcApplication3.Models;
 
+[assembly: PreApplicationStartMethod(typeof(MvcApplication3.App_Start.NinjectWebCommon), "Start")]
+
 namespace MvcApplication3.App_Start
 {
     public static class NinjectWebCommon 
