@@ -1,6 +1,6 @@
 // Stand-in for Ninject and Ninject.Web.Common (not served here): just the members NinjectWebCommon calls.
-// The kernel builds concrete types by reflection, bound types through their binding, and answers null
-// for what it cannot build, so that MVC falls back to its defaults.
+// Its kernel builds bound types through their binding, other concrete types by reflection, and
+// answers null for the rest, so that MVC falls back to its defaults.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -17,23 +17,17 @@ namespace Ninject
 
     public class Binding<T>
     {
-        private Dictionary<Type, Func<object>> bindings;
-        private IKernel kernel;
-
-        public Binding(Dictionary<Type, Func<object>> bindings, IKernel kernel)
-        {
-            this.bindings = bindings;
-            this.kernel = kernel;
-        }
+        public IKernel Kernel;
+        public Dictionary<Type, Func<object>> Bindings;
 
         public void To<U>() where U : T
         {
-            bindings[typeof(T)] = delegate { return kernel.TryGet(typeof(U)); };
+            Bindings[typeof(T)] = delegate { return Kernel.TryGet(typeof(U)); };
         }
 
         public void ToMethod(Func<IKernel, T> method)
         {
-            bindings[typeof(T)] = delegate { return method(kernel); };
+            Bindings[typeof(T)] = delegate { return method(Kernel); };
         }
     }
 
@@ -43,7 +37,7 @@ namespace Ninject
 
         public Binding<T> Bind<T>()
         {
-            return new Binding<T>(bindings, this);
+            return new Binding<T> { Kernel = this, Bindings = bindings };
         }
 
         public object TryGet(Type type)
