@@ -1,1 +1,1 @@
-<%@ Application Inherits="MvcApplication3.MvcApplication" Language="C#" %>
+<%@ Application Inherits="MvcApplication3.MvcApplication" %>

@@ -1,16 +1,13 @@
-// Stand-in for an Entity Framework 6 provider for SQLite (none is served here), over Mono.Data.Sqlite.
-// It writes SQL for just the query and command trees the site produces, every value sent as a parameter.
+// Stand-in for an Entity Framework 6 provider for SQLite (none is served here), over Mono.Data.Sqlite: SQL for just
+// the site's queries and saves, values as parameters; SQLite takes any type, so EF's SQL Server store types serve.
 using System;
-using System.Collections.Generic;
 using System.Data.Common;
 using System.Data.Entity;
 using System.Data.Entity.Core.Common;
 using System.Data.Entity.Core.Common.CommandTrees;
 using System.Data.Entity.Core.Metadata.Edm;
-using System.IO;
+using System.Data.Entity.SqlServer;
 using System.Linq;
-using System.Xml;
-using Mono.Data.Sqlite;
 
 namespace Mono.Data.Sqlite.Entity
 {
@@ -25,95 +22,54 @@ namespace Mono.Data.Sqlite.Entity
 
     public class SqliteProviderServices : DbProviderServices
     {
+        private SqliteCommand command = new SqliteCommand();
+        private string target;
+
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest manifest, DbCommandTree tree)
         {
-            return CreateCommandDefinition(new SqliteSql(tree).Command);
+            var sql = new SqliteProviderServices();
+            foreach (var p in tree.Parameters)
+                sql.Parameter(p.Key, null);
+            sql.command.CommandText = sql.Text(tree);
+            return CreateCommandDefinition(sql.command);
         }
 
         protected override string GetDbProviderManifestToken(DbConnection connection)
         {
-            return "sqlite";
+            return "2008";
         }
 
         protected override DbProviderManifest GetDbProviderManifest(string manifestToken)
         {
-            return new SqliteManifest();
-        }
-    }
-
-    public class SqliteManifest : DbXmlEnabledProviderManifest
-    {
-        public SqliteManifest()
-            : base(XmlReader.Create(new StringReader(
-                "<ProviderManifest Namespace='SQLite' xmlns='http://schemas.microsoft.com/ado/2006/04/edm/providermanifest'><Types>" +
-                "<Type Name='integer' PrimitiveTypeKind='Int32'/><Type Name='real' PrimitiveTypeKind='Single'/>" +
-                "<Type Name='text' PrimitiveTypeKind='String'><FacetDescriptions><MaxLength DefaultValue='2147483647' Constant='true'/>" +
-                "<Unicode DefaultValue='true' Constant='true'/><FixedLength DefaultValue='false' Constant='true'/></FacetDescriptions></Type></Types></ProviderManifest>")))
-        {
+            return SqlProviderServices.Instance.GetProviderManifest(manifestToken);
         }
 
-        protected override XmlReader GetDbInformation(string informationType)
+        private string Text(DbCommandTree tree)
         {
-            return null;
-        }
-
-        public override TypeUsage GetEdmType(TypeUsage storeType)
-        {
-            return TypeUsage.CreateDefaultTypeUsage(PrimitiveType.GetEdmPrimitiveType(((PrimitiveType)storeType.EdmType).PrimitiveTypeKind));
-        }
-
-        public override TypeUsage GetStoreType(TypeUsage edmType)
-        {
-            PrimitiveTypeKind kind = ((PrimitiveType)edmType.EdmType).PrimitiveTypeKind;
-            return TypeUsage.CreateDefaultTypeUsage(GetStoreTypes().First(t => t.PrimitiveTypeKind == kind));
-        }
-    }
-
-    public class SqliteSql
-    {
-        public SqliteCommand Command = new SqliteCommand();
-        private string target;
-
-        public SqliteSql(DbCommandTree tree)
-        {
-            foreach (var p in tree.Parameters)
-                Parameter(p.Key, null);
             dynamic t = tree;
             if (tree is DbQueryCommandTree)
-            {
-                Command.CommandText = Sql(t.Query);
-                return;
-            }
+                return Sql(t.Query);
             target = t.Target.VariableName;
-            string table = Table(t.Target.Expression);
+            string table = t.Target.Expression.Target.Table;
             if (tree is DbDeleteCommandTree)
-            {
-                Command.CommandText = "DELETE FROM " + table + " WHERE " + Sql(t.Predicate);
-                return;
-            }
-            List<string> columns = new List<string>(), values = new List<string>();
+                return "DELETE FROM " + table + " WHERE " + Sql(t.Predicate);
+            string set = "", row = "";
             foreach (DbSetClause c in t.SetClauses)
             {
-                columns.Add(Sql(c.Property));
-                values.Add(Sql(c.Value));
+                set += ", " + Sql(c.Property);
+                row += ", " + Sql(c.Value);
             }
-            string set = "(" + string.Join(", ", columns) + ") ", row = " (" + string.Join(", ", values) + ")";
+            set = " (" + set.Substring(2) + ") ";
+            row = " (" + row.Substring(2) + ")";
             if (tree is DbInsertCommandTree)
-                Command.CommandText = "INSERT INTO " + table + set + "VALUES" + row + (t.Returning == null ? "" : " RETURNING " + Sql(t.Returning));
-            else
-                Command.CommandText = "UPDATE " + table + " SET " + set + "=" + row + " WHERE " + Sql(t.Predicate);
+                return "INSERT INTO " + table + set + "VALUES" + row + " RETURNING " + Sql(t.Returning);
+            return "UPDATE " + table + " SET" + set + "=" + row + " WHERE " + Sql(t.Predicate);
         }
 
         private string Parameter(string name, object value)
         {
-            Command.Parameters.Add(new SqliteParameter(name, value));
+            command.Parameters.Add(new SqliteParameter(name, value));
             return "@" + name;
-        }
-
-        private static string Table(DbExpression scan)
-        {
-            EntitySetBase set = ((DbScanExpression)scan).Target;
-            return set.Table ?? set.Name;
         }
 
         private string From(DbExpressionBinding input)
@@ -130,7 +86,7 @@ namespace Mono.Data.Sqlite.Entity
             switch (kind)
             {
                 case DbExpressionKind.Scan:
-                    return "SELECT * FROM " + Table(e);
+                    return "SELECT * FROM " + d.Target.Table;
                 case DbExpressionKind.Filter:
                     return "SELECT *" + From(d.Input) + " WHERE " + Sql(d.Predicate);
                 case DbExpressionKind.Project:
@@ -147,9 +103,7 @@ namespace Mono.Data.Sqlite.Entity
                 case DbExpressionKind.ParameterReference:
                     return "@" + d.ParameterName;
                 case DbExpressionKind.Constant:
-                    return Parameter("c" + Command.Parameters.Count, d.Value);
-                case DbExpressionKind.Null:
-                    return "NULL";
+                    return Parameter("c" + command.Parameters.Count, d.Value);
                 case DbExpressionKind.IsNull:
                     return "(" + Sql(d.Argument) + " IS NULL)";
             }

@@ -9,11 +9,6 @@ namespace MvcApplication3.Models
             Database.SetInitializer<Database1Entities3>(null);
         }
 
-        public Database1Entities3()
-            : base("name=Database1Entities3")
-        {
-        }
-
         public DbSet<ImageTable> ImageTables { get; set; }
         public DbSet<Register> Registers { get; set; }
         public DbSet<Admin> Admins { get; set; }
