@@ -1,5 +1,6 @@
 using System;
 using System.Net.Http;
+using System.Text.RegularExpressions;
 using Xunit;
 
 // Drives the site that ./run.sh test serves; each test has its own session.
@@ -16,6 +17,14 @@ public class SiteTests
     {
         var body = new StringContent(form, null, "application/x-www-form-urlencoded");
         return client.PostAsync(path, body).Result.Content.ReadAsStringAsync().Result;
+    }
+
+    private string Upload(string title, string category)
+    {
+        var form = new MultipartFormDataContent { { new StringContent(title), "file", title + ".png" }, { new StringContent(title), "t1" },
+            { new StringContent("2.5"), "p1" }, { new StringContent("Nice"), "d1" }, { new StringContent(category), "op" } };
+        client.PostAsync("Admin/FileUpload", form).Wait();
+        return Regex.Match(Get("Admin/ProductList"), "(\\d+)\">Update " + title + "<").Groups[1].Value;
     }
 
     [Fact]
@@ -41,5 +50,17 @@ public class SiteTests
     {
         Assert.Contains("Wrong name", Post("Account/Admin_varify", "Name=admin&Password=bad"));
         Assert.Contains("<h1>Admin</h1>", Post("Account/Admin_varify", "Name=admin&Password=admin123"));
+    }
+
+    [Fact]
+    public void UploadUpdateAndDelete()
+    {
+        string id = Upload("Hat", "Kids");
+        Assert.Contains("Hat, 2.5, Nice, Kids", Get("Admin/ShowAll"));
+        Assert.Equal("Hat", Get("images/Hat.png"));
+        Post("Admin/Save_Update/" + id, "t1=Cap&p1=3&d1=Cool");
+        Assert.Contains("Cap, 3, Cool, Kids", Get("Home/Detail/" + id));
+        Get("Admin/Delete/" + id);
+        Assert.DoesNotContain("Cap,", Get("Admin/ShowAll"));
     }
 }
