@@ -63,4 +63,33 @@ public class SiteTests
         Get("Admin/Delete/" + id);
         Assert.DoesNotContain("Cap,", Get("Admin/ShowAll"));
     }
+
+    [Fact]
+    public void CategoriesAndSearch()
+    {
+        Upload("Scarf", "Women");
+        Upload("Shades", "Glasses");
+        string women = Get("Home/Women");
+        Assert.Contains("Scarf", women);
+        Assert.DoesNotContain("Shades", women);
+        Assert.Contains("\"Title\":\"Shades\"", Get("Account/Search?title=Shades"));
+        Assert.Equal("false", Get("Account/Search?title=Shoes"));
+        Assert.Equal("true", Get("Home/search?i=Glasses"));
+        Assert.Equal("false", Get("Home/search?i=Men"));
+    }
+
+    [Fact]
+    public void CartAndOrder()
+    {
+        Assert.Contains("<h1>Shop</h1>", Get("Home/ShowCart"));
+        string ring = Upload("Ring", "Watches");
+        Get("/");
+        Get("Home/Cart/" + ring);
+        Get("Home/Cart/" + Upload("Bag", "Bags"));
+        Get("Home/remove/" + ring);
+        string cart = Get("Home/ShowCart");
+        Assert.Contains("Bag, 2.5", cart);
+        Assert.DoesNotContain("Ring", cart);
+        Assert.Contains("Thank you", Get("Home/RegisterOrder"));
+    }
 }

@@ -178,7 +178,7 @@ namespace MvcApplication3.Controllers
 
 
                 h.Add(im);
-                return RedirectToAction("index", "Home");
+                return RedirectToAction("Index", "Home");
             }
             else
                 return RedirectToAction("Login", "Account");
@@ -194,7 +194,7 @@ namespace MvcApplication3.Controllers
                 return View(h);
             }
             else
-                return View("index", "Home");
+                return View("Index");
         }
         public ViewResult AdminPannel()
         {
