@@ -22,16 +22,9 @@ namespace Mono.Data.Sqlite.Entity
 
     public class SqliteProviderServices : DbProviderServices
     {
-        private SqliteCommand command = new SqliteCommand();
-        private string target;
-
         protected override DbCommandDefinition CreateDbCommandDefinition(DbProviderManifest manifest, DbCommandTree tree)
         {
-            var sql = new SqliteProviderServices();
-            foreach (var p in tree.Parameters)
-                sql.Parameter(p.Key, null);
-            sql.command.CommandText = sql.Text(tree);
-            return CreateCommandDefinition(sql.command);
+            return CreateCommandDefinition(new SqliteSql(tree).Command);
         }
 
         protected override string GetDbProviderManifestToken(DbConnection connection)
@@ -42,6 +35,20 @@ namespace Mono.Data.Sqlite.Entity
         protected override DbProviderManifest GetDbProviderManifest(string manifestToken)
         {
             return SqlProviderServices.Instance.GetProviderManifest(manifestToken);
+        }
+    }
+
+    // Writes the SQL of one command tree; it lives as long as that one command is being made.
+    public class SqliteSql
+    {
+        public SqliteCommand Command = new SqliteCommand();
+        private string target;
+
+        public SqliteSql(DbCommandTree tree)
+        {
+            foreach (var p in tree.Parameters)
+                Parameter(p.Key, null);
+            Command.CommandText = Text(tree);
         }
 
         private string Text(DbCommandTree tree)
@@ -68,7 +75,7 @@ namespace Mono.Data.Sqlite.Entity
 
         private string Parameter(string name, object value)
         {
-            command.Parameters.Add(new SqliteParameter(name, value));
+            Command.Parameters.Add(new SqliteParameter(name, value));
             return "@" + name;
         }
 
@@ -103,7 +110,7 @@ namespace Mono.Data.Sqlite.Entity
                 case DbExpressionKind.ParameterReference:
                     return "@" + d.ParameterName;
                 case DbExpressionKind.Constant:
-                    return Parameter("c" + command.Parameters.Count, d.Value);
+                    return Parameter("c" + Command.Parameters.Count, d.Value);
                 case DbExpressionKind.IsNull:
                     return "(" + Sql(d.Argument) + " IS NULL)";
             }
