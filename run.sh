@@ -1,5 +1,4 @@
 #!/usr/bin/env bash
-# ./run.sh serves the site at http://127.0.0.1:8080/; ./run.sh test tests it on a fresh database.
 set -eu
 cd "$(dirname "$0")"
 pkgs="mono-devel libmono-system-web-mvc3.0-cil libmono-system-web-http-webhost4.0-cil libmono-microsoft-web-infrastructure1.0-cil mono-fastcgi-server4 nginx-light sqlite3"

@@ -1,5 +1,5 @@
-// Stand-in for Ninject and Ninject.Web.Common (not served here): the members NinjectWebCommon calls. The kernel
-// builds bound types by their binding, other classes by reflection, and answers null for the rest (MVC's defaults).
+// Stand-in for Ninject and Ninject.Web.Common: the members NinjectWebCommon calls. The kernel
+// builds bound types by their binding, other classes by reflection, and answers null for the rest.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,4 +1,4 @@
-// Stand-in for an Entity Framework 6 provider for SQLite (none is served here), over Mono.Data.Sqlite: SQL for just
+// Stand-in for an Entity Framework 6 provider for SQLite, over Mono.Data.Sqlite: SQL for just
 // the site's queries and saves, values as parameters; SQLite takes any type, so EF's SQL Server store types serve.
 using System;
 using System.Data.Common;
@@ -38,7 +38,6 @@ namespace Mono.Data.Sqlite.Entity
         }
     }
 
-    // Writes the SQL of one command tree; it lives as long as that one command is being made.
     public class SqliteSql
     {
         public SqliteCommand Command = new SqliteCommand();
