@@ -21,6 +21,7 @@ public class SiteTests
 
     private string Upload(string title, string category)
     {
+        Post("Account/Admin_varify", "Name=admin&Password=admin123");
         var form = new MultipartFormDataContent { { new StringContent(title), "file", title + ".png" }, { new StringContent(title), "t1" },
             { new StringContent("2.5"), "p1" }, { new StringContent("Nice"), "d1" }, { new StringContent(category), "op" } };
         client.PostAsync("Admin/FileUpload", form).Wait();
@@ -48,6 +49,7 @@ public class SiteTests
     [Fact]
     public void AdminLogin()
     {
+        Assert.Contains("Admin log in", Get("Admin"));
         Assert.Contains("Wrong name", Post("Account/Admin_varify", "Name=admin&Password=bad"));
         Assert.Contains("<h1>Admin</h1>", Post("Account/Admin_varify", "Name=admin&Password=admin123"));
     }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Web;
 using System.Web.Mvc;
+using System.Web.Security;
 using MvcApplication3.Models;
 
 namespace MvcApplication3.Controllers
@@ -87,6 +88,7 @@ namespace MvcApplication3.Controllers
             bool r = obj.AdminCheck(a);
             if (r)
             {
+                FormsAuthentication.SetAuthCookie(a.Name, false);
                 return RedirectToAction("Index", "Admin");
             }
             else

@@ -8,6 +8,7 @@ using System.IO;
 
 namespace MvcApplication3.Controllers
 {
+    [Authorize]
     public class AdminController : Controller
     {
         public AdminController(IAccountRepository b)
