@@ -19,10 +19,10 @@ public class SiteTests
         return client.PostAsync(path, body).Result.Content.ReadAsStringAsync().Result;
     }
 
-    private string Upload(string title, string category)
+    private string Upload(string title, string category, string type = ".png")
     {
         Post("Account/Admin_varify", "Name=admin&Password=admin123");
-        var form = new MultipartFormDataContent { { new StringContent(title), "file", title + ".png" }, { new StringContent(title), "t1" },
+        var form = new MultipartFormDataContent { { new StringContent(title), "file", title + type }, { new StringContent(title), "t1" },
             { new StringContent("2.5"), "p1" }, { new StringContent("Nice"), "d1" }, { new StringContent(category), "op" } };
         client.PostAsync("Admin/FileUpload", form).Wait();
         return Regex.Match(Get("Admin/ProductList"), "(\\d+)\">Update " + title + "<").Groups[1].Value;
@@ -58,6 +58,7 @@ public class SiteTests
     public void UploadUpdateAndDelete()
     {
         string id = Upload("Hat", "Kids");
+        Assert.Equal("", Upload("Note", "Kids", ".txt"));
         Assert.Contains("Hat, 2.5, Nice, Kids", Get("Admin/ShowAll"));
         Assert.Equal("Hat", Get("images/Hat.png"));
         Post("Admin/Save_Update/" + id, "t1=Cap&p1=3&d1=Cool");

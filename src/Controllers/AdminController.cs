@@ -33,7 +33,7 @@ namespace MvcApplication3.Controllers
         
         public ActionResult FileUpload(HttpPostedFileBase file)
         {
-            if (file != null)
+            if (file != null && new[] { ".jpg", ".jpeg", ".png", ".gif" }.Contains(Path.GetExtension(file.FileName).ToLower()))
             {
 
                 string filename = Path.GetFileName(file.FileName);
