@@ -38,7 +38,6 @@ namespace MvcApplication3.Controllers
 
                 string filename = Path.GetFileName(file.FileName);
                 string furl = Server.MapPath("~/images/" + filename);
-                file.SaveAs(furl);
                 ImageTable img = new ImageTable();
                 img.Title = Request["t1"];
                 img.Price = float.Parse(Request["p1"]);
@@ -48,6 +47,7 @@ namespace MvcApplication3.Controllers
 
 
 
+                file.SaveAs(furl);
                 obj.FileSave(img);
             }
 
