@@ -68,8 +68,7 @@ namespace MvcApplication3.Controllers
         public ActionResult Check_User(Register r)
         {
 
-            bool l = obj.check(r);
-            if (l)
+            if (obj.check(r))
             {
                 Session["Name"] = r.Name;
                 return RedirectToAction("Index", "Home");
@@ -85,8 +84,7 @@ namespace MvcApplication3.Controllers
 
         public ActionResult Admin_varify(Admin a)
         {
-            bool r = obj.AdminCheck(a);
-            if (r)
+            if (obj.AdminCheck(a))
             {
                 FormsAuthentication.SetAuthCookie(a.Name, false);
                 return RedirectToAction("Index", "Admin");

@@ -27,8 +27,6 @@ namespace MvcApplication3.Controllers
             {
 
                
-                ImageTable im = dx.ImageTables.Find(id);
-
                 List<ImageTable> val = (List<ImageTable>)Session["val"];
                 List<ImageTable> imag = new List<ImageTable>();
                 
@@ -102,7 +100,7 @@ namespace MvcApplication3.Controllers
             string Email = Request["Email"];
             try
             {
-                var i = dx.Registers.First(x => x.Email.Equals(Email));
+                dx.Registers.First(x => x.Email.Equals(Email));
                 return Json(true, JsonRequestBehavior.AllowGet);
             }
             catch
