@@ -1,5 +1,4 @@
-// Stand-in for Ninject and Ninject.Web.Common: the members NinjectWebCommon calls. The kernel
-// builds bound types by their binding, other classes by reflection, and answers null for the rest.
+// Stand-in for Ninject and Ninject.Web.Common: the members NinjectWebCommon calls.
 using System;
 using System.Collections.Generic;
 using System.Linq;
