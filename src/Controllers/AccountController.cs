@@ -10,14 +10,14 @@ namespace MvcApplication3.Controllers
 {
     public class AccountController : Controller
     {
-        public AccountController(IAccountRepository b)
+        public AccountController(IAccountRepository repository)
         {
-            obj = b;
+            this.repository = repository;
 
         }
         //
         // GET: /Account/
-        private IAccountRepository obj;
+        private IAccountRepository repository;
         private Database1Entities3 cx = new Database1Entities3();
         public ActionResult Index()
         {
@@ -59,7 +59,7 @@ namespace MvcApplication3.Controllers
         {
             if (ModelState.IsValid)
             {
-                obj.save(r);
+                repository.save(r);
                 return RedirectToAction("Index", "Home");
             }
             else
@@ -68,7 +68,7 @@ namespace MvcApplication3.Controllers
         public ActionResult Check_User(Register r)
         {
 
-            if (obj.check(r))
+            if (repository.check(r))
             {
                 Session["Name"] = r.Name;
                 return RedirectToAction("Index", "Home");
@@ -84,7 +84,7 @@ namespace MvcApplication3.Controllers
 
         public ActionResult Admin_varify(Admin a)
         {
-            if (obj.AdminCheck(a))
+            if (repository.AdminCheck(a))
             {
                 FormsAuthentication.SetAuthCookie(a.Name, false);
                 return RedirectToAction("Index", "Admin");

@@ -11,13 +11,13 @@ namespace MvcApplication3.Controllers
     [Authorize]
     public class AdminController : Controller
     {
-        public AdminController(IAccountRepository b)
+        public AdminController(IAccountRepository repository)
         {
-            obj = b;
+            this.repository = repository;
         }
         //
         // GET: /Admin/
-        private IAccountRepository obj;
+        private IAccountRepository repository;
         Database1Entities3 dx = new Database1Entities3();
 
         public ActionResult Index()
@@ -48,7 +48,7 @@ namespace MvcApplication3.Controllers
 
 
                 file.SaveAs(furl);
-                obj.FileSave(img);
+                repository.FileSave(img);
             }
 
 
@@ -91,7 +91,7 @@ namespace MvcApplication3.Controllers
             i.Price = float.Parse(Request["p1"]);
             i.Discription = Request["d1"];
 
-            obj.UpdatePro(id, i);
+            repository.UpdatePro(id, i);
             return RedirectToAction("ProductList");
         }
         public ActionResult Delete(int id)
@@ -99,7 +99,7 @@ namespace MvcApplication3.Controllers
 
 
 
-            obj.Remove(id);
+            repository.Remove(id);
             return RedirectToAction("ProductList1");
         }
 
