@@ -14,8 +14,8 @@ namespace MvcApplication3.Controllers
         {
             if (Session["val"] == null)
             {
-                List<ImageTable> val = new List<ImageTable>();
-                Session["val"] = val;
+                List<ImageTable> cart = new List<ImageTable>();
+                Session["val"] = cart;
 
             }
 
@@ -27,22 +27,22 @@ namespace MvcApplication3.Controllers
             {
 
                
-                List<ImageTable> val = (List<ImageTable>)Session["val"];
-                List<ImageTable> imag = new List<ImageTable>();
+                List<ImageTable> cart = (List<ImageTable>)Session["val"];
+                List<ImageTable> kept = new List<ImageTable>();
                 
 	            int count=0;
-                foreach (var item in val)
+                foreach (var item in cart)
                 {
                     if (item.Id != id || count>0)
                     {
-                        imag.Add(item);
+                        kept.Add(item);
                     }
                     else
                     {
                         count++;
                     }
                 }
-                Session["val"]= imag ;
+                Session["val"]= kept ;
                 return RedirectToAction("ShowCart", "Home");
 
             }
@@ -170,12 +170,12 @@ namespace MvcApplication3.Controllers
         {
             if (Session["val"] != null)
             {
-                List<ImageTable> h = (List<ImageTable>)Session["val"];
+                List<ImageTable> cart = (List<ImageTable>)Session["val"];
                 ImageTable im = dx.ImageTables.Find(id);
 
 
 
-                h.Add(im);
+                cart.Add(im);
                 return RedirectToAction("Index", "Home");
             }
             else
@@ -187,9 +187,9 @@ namespace MvcApplication3.Controllers
         {
             if (Session["val"] != null)
             {
-                List<ImageTable> h = (List<ImageTable>)Session["val"];
+                List<ImageTable> cart = (List<ImageTable>)Session["val"];
 
-                return View(h);
+                return View(cart);
             }
             else
                 return View("Index");
