@@ -86,12 +86,12 @@ namespace MvcApplication3.Controllers
         }
         public ActionResult Save_Update(int id)
         {
-            ImageTable i = new ImageTable();
-            i.Title = Request["t1"];
-            i.Price = float.Parse(Request["p1"]);
-            i.Discription = Request["d1"];
+            ImageTable img = new ImageTable();
+            img.Title = Request["t1"];
+            img.Price = float.Parse(Request["p1"]);
+            img.Discription = Request["d1"];
 
-            repository.UpdatePro(id, i);
+            repository.UpdatePro(id, img);
             return RedirectToAction("ProductList");
         }
         public ActionResult Delete(int id)

@@ -8,7 +8,7 @@ namespace MvcApplication3.Models
         bool check(Register r);
         bool AdminCheck(Admin a);
         void FileSave(ImageTable img);
-        void UpdatePro(int id, ImageTable i);
+        void UpdatePro(int id, ImageTable img);
         void Remove(int id);
     }
 
@@ -38,12 +38,12 @@ namespace MvcApplication3.Models
             db.SaveChanges();
         }
 
-        public void UpdatePro(int id, ImageTable i)
+        public void UpdatePro(int id, ImageTable img)
         {
-            ImageTable im = db.ImageTables.Find(id);
-            im.Title = i.Title;
-            im.Price = i.Price;
-            im.Discription = i.Discription;
+            ImageTable stored = db.ImageTables.Find(id);
+            stored.Title = img.Title;
+            stored.Price = img.Price;
+            stored.Discription = img.Discription;
             db.SaveChanges();
         }
 
